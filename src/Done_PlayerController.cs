@@ -1,0 +1,284 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+
+/// <summary>
+/// Tilt-steered lead bird. BodyParts[0] is the head and must be assigned before Start, because
+/// AddBodyPart copies the last entry.
+/// </summary>
+[System.Serializable]
+
+public class Done_PlayerController : MonoBehaviour
+{
+	public float xMin, xMax, zMin, zMax;
+    public float speed;
+    public float tilt;
+    public GameObject ChildBird;
+    public List<Transform> BodyParts = new List<Transform>();
+    public float minimumdistance = .25f;  //.25
+    public float rotationspeed = 50f; //50
+    public float childspeed  = 1f;
+    float distence;
+    Transform currentBodyPart;
+    Transform PreviousBodyPart;
+    public int beginsize;
+    public int scoreAdd = 1;
+    Transform PlayerTransform;
+    public float currentspeed = 0f;
+    public AudioSource audioSource;
+    public AudioClip[] soundClip;
+    public int highestbird = 0;
+    GameObject[] destryChilds;
+     
+    void Start()
+    {
+        for (int a = 0; a < beginsize; a++)
+        {
+            AddBodyPart();
+        }
+        Global.totalbird = 0;
+        Global.score = 0;
+
+    }
+    void Update()
+    {
+        if (Global.isGameOver==true)
+        {
+            return;
+        }
+
+        // Read from PlayerPrefs every frame, with 0 when the key is absent.
+        highestbird = PlayerPrefs.GetInt("highscore", 0);
+        // Acceleration
+        Vector3 pos = transform.position;
+        // Input.acceleration is in g, so tilt values lie roughly in -1..1 and are scaled directly
+        // by speed.
+        float xoffset = Input.acceleration.x;
+        float yoffset = Input.acceleration.z;
+
+        transform.Translate(xoffset * speed * Time.deltaTime, 0.0f, yoffset * speed * Time.deltaTime, Space.World);
+        //Acceleration
+
+
+
+        //Boundary
+        transform.position = new Vector3(Mathf.Clamp(transform.position.x, xMin, xMax), 0f, Mathf.Clamp(transform.position.z, zMin, zMax));
+        
+        float pox = transform.position.x;
+        // This runs after the xMin/xMax clamp, so whichever limit is tighter bounds x. y is always
+        // forced to 0.
+        if (pox <= -100f)
+        {
+            pox = -100f;
+            transform.position = new Vector3(pox, 0, transform.position.z);
+        }
+        if(pox >= 100f)
+        {
+            pox = 100f;
+            transform.position = new Vector3(pox, 0, transform.position.z);
+        }
+        //Boundary
+
+        // Move the snakes
+        Move();
+        
+
+
+        // Holding Q adds one part every frame.
+        if (Input.GetKey(KeyCode.Q))
+        {
+            AddBodyPart();
+        }
+
+        
+    }
+
+  
+    void OnTriggerEnter(Collider other)
+    {
+        // Boundary triggers are skipped before any tag handling.
+        if (other.tag == "Boundary")
+        {
+            return;
+        }
+
+        if (other.gameObject.tag == "BirdB")
+        {
+            audioSource.PlayOneShot(soundClip[0]);
+            Destroy(other.gameObject);
+            AddBodyPart();
+            // Runs after AddBodyPart, so the count includes the new bird. Going from 3 to 4 parts
+            // with scoreAdd 1 adds 4.
+            Global.score += BodyParts.Count *scoreAdd;
+
+            int aBirds = BodyParts.Count;
+            Global.totalbird = aBirds - 1;
+           
+        }
+
+        if (other.gameObject.tag == "pear")
+        {
+            Destroy(other.gameObject);
+            if (Global.Health == 100)
+            {
+                Global.Health = Global.Health; 
+            }
+            
+            else
+            {
+                Global.Health = Global.Health + 10f;
+            }
+
+        }
+
+        if (other.gameObject.tag == "stawberry")
+        {
+            audioSource.PlayOneShot(soundClip[0]);
+            Destroy(other.gameObject);
+            print("Collide with strawberry");
+            if (Global.Health == 100)
+            {
+                Global.Health = Global.Health;
+            }
+            else
+            {
+                Global.Health = Global.Health + 10f;
+            }
+        }
+
+        if (other.gameObject.tag == "apple")
+        {
+            audioSource.PlayOneShot(soundClip[0]);
+            Destroy(other.gameObject);
+            if (Global.Health == 100)
+            {
+                Global.Health = Global.Health;
+            }
+            else
+            {
+                Global.Health = Global.Health + 10f;
+            }
+        }
+
+        if (other.gameObject.tag == "flower")
+        {
+            audioSource.PlayOneShot(soundClip[0]);
+            Destroy(other.gameObject);
+            print("Collide with flower");
+            // Clears every enemy in the scene. Flock speed is left unchanged here.
+            GameObject[] destryChilds = GameObject.FindGameObjectsWithTag("Enemybird");
+
+            foreach (GameObject go in destryChilds)
+            {
+                Destroy(go);
+            }
+        }
+
+        if (other.gameObject.tag =="Enemybird")
+        {
+            audioSource.PlayOneShot(soundClip[1]);
+            if (Global.Health >= 0)
+            {
+                Global.Health -= 10f;
+                // The head always stays. A hit removes all followers together.
+                if (BodyParts.Count>1) {
+                    removeBodyPart();
+                    int aBird = BodyParts.Count;
+                    Global.totalbird = aBird - 1;
+                } 
+               
+            }
+            else
+            {
+                Global.isGameOver = true;
+                if (Global.score > Global.highscore)
+                {
+                    Global.highscore = Global.score;
+                }
+
+            }
+        }
+		
+    }
+
+	public void Move()
+	{
+        // Taken from childspeed every frame, so changes to childspeed apply on the next Move.
+        currentspeed = childspeed;
+       
+        if (Global.isGameOver== true)
+        {
+            return;
+        }
+
+
+        if (Input.GetKey(KeyCode.W))
+        {  
+            currentspeed = currentspeed * 1f;
+        }
+        
+
+
+        if (Global.isGameOver == true)
+        {
+            return;
+        }
+        else { BodyParts[0].Translate(BodyParts[0].forward * currentspeed * Time.smoothDeltaTime, Space.World); }
+		
+		for (int a = 1; a < BodyParts.Count; a++)
+		{
+			currentBodyPart = BodyParts[a];
+			PreviousBodyPart = BodyParts[a - 1];
+
+			distence = Vector3.Distance(PreviousBodyPart.position, currentBodyPart.position);
+
+			Vector3 newPosition = PreviousBodyPart.position;
+			newPosition.y = BodyParts[0].position.y;
+
+			// At 60 fps, with a gap of 0.5, minimumdistance 0.25 and speed 1, T is about 0.033.
+			// The cap limits a step to half the gap.
+			float T = Time.deltaTime * distence / minimumdistance * currentspeed;
+
+			if (T > 0.5f)
+			{
+				T = 0.5f;
+			}
+
+			currentBodyPart.position = Vector3.Slerp(currentBodyPart.position, newPosition, T);
+			currentBodyPart.rotation = Quaternion.Slerp(currentBodyPart.rotation, PreviousBodyPart.rotation, T);
+		}
+	}
+
+	public void AddBodyPart()
+	{
+		// Spawns on the tail's pose, so BodyParts must never be empty.
+		Transform newPart = (Instantiate(ChildBird, BodyParts[BodyParts.Count - 1].position, BodyParts[BodyParts.Count - 1].rotation) as GameObject).transform;
+        newPart.SetParent(transform);
+        BodyParts.Add(newPart);
+
+    }
+    
+    public void removeBodyPart()
+    {
+        BodyParts.RemoveRange(1, BodyParts.Count - 1);
+
+        // Destroys every childbird-tagged object in the scene, not only the entries just removed.
+        destryChilds = GameObject.FindGameObjectsWithTag("childbird");
+        foreach (GameObject go in destryChilds)
+        {
+            Destroy(go);
+        }
+        print(BodyParts.Count);
+    }
+
+    private void speedup()
+    {
+        childspeed = 300;
+    }
+    private void speedlow()
+    {
+        childspeed = 70;
+    }
+
+
+}
