@@ -155,6 +155,10 @@ public class GamePlay : MonoBehaviour
 		gameOverPanel.SetActive (true);
 		gameOn.SetActive (false);
     }
+	void showAdd()
+	{
+		ConsoliAds.Instance.ShowInterstitial(0);
+	}
 	/// <summary>
 	/// name is the string set on the UI button. Unmatched names do nothing.
 	/// </summary>
