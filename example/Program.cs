@@ -131,7 +131,8 @@ public static class Example
         View("Camera", new Vector3(0, 0, -10)).AddComponent<followobject>();
         // Travels behind the player with the camera, where passed hazards leave.
         Box(Make("Boundary", new Vector3(0, 0, -10), mainCamera, "Boundary"), new Vector3(100, 50, 1)).AddComponent<Done_DestroyByBoundary>();
-        Box(Make("Rock", new Vector3(0, 0, 200)), new Vector3(2, 2, 2)).AddComponent<DestoryPlayer>();
+        // The right edge: steering the player against it ends the game.
+        Box(Make("Wall", new Vector3(6, 0, 50000)), new Vector3(2, 2, 100000)).AddComponent<DestoryPlayer>();
 
         Play = Make("GamePlay").AddComponent<GamePlay>();
         Play.gameOn = Panel("gameOn", true);
