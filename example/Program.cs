@@ -98,7 +98,7 @@ public static class Example
         View("Main Camera", new Vector3(0, 5, -20));
         menubirdgenerator generator = Make("BirdGenerator").AddComponent<menubirdgenerator>();
         generator.hazards = new[] { Hazard("BirdB"), Hazard("Enemybird") };
-        generator.spawnValues = new Vector3(0, 0, 20);
+        generator.spawnValues = new Vector3(0, 0, 100);
         generator.hazardCount = 3;
         generator.spawnWait = 1;
         generator.startWait = 1;
@@ -119,7 +119,7 @@ public static class Example
         flock.zMin = 0f;
         flock.zMax = 100000f;
         flock.speed = 8f;
-        flock.childspeed = 10f;
+        flock.childspeed = 70f;
         flock.beginsize = 3;
         flock.ChildBird = follower;
         flock.BodyParts.Add(player.transform);
@@ -151,12 +151,12 @@ public static class Example
         Play.deadPartical.isPrefab = true;
         GenerateGameBirds spawner = Play.gameObject.AddComponent<GenerateGameBirds>();
         spawner.hazards = hazardTags.Select(Hazard).ToArray();
-        spawner.spawnValues = new Vector3(4, 0, 30);
+        spawner.spawnValues = new Vector3(4, 0, 100);
         spawner.hazardCount = 5;
         spawner.spawnWait = 0.5f;
         spawner.startWait = 1;
         spawner.waveWait = 1;
-        spawner.tileLenght = 8;
+        spawner.tileLenght = 56;
     }
 
     static void Clear()
@@ -208,7 +208,7 @@ public static class Example
     {
         GameObject hazard = Box(Make(tag, default, null, tag), new Vector3(1, 1, 1));
         hazard.isPrefab = true;
-        hazard.AddComponent<Done_Mover>().speed = -10;
+        hazard.AddComponent<Done_Mover>().speed = -30;
         hazard.AddComponent<Rigidbody>();
         return hazard;
     }

@@ -65,7 +65,7 @@ public class GameTests
     {
         Assert.Equal(-5f, at.x);
         Assert.Equal(0f, at.y);
-        Assert.InRange(at.z, 0f, 0.2f);
+        Assert.InRange(at.z, 0f, 1.2f);
     }
 
     int Said(string line) => output.ToString().Split('\n').Count(l => l.Trim() == line);
@@ -143,9 +143,9 @@ public class GameTests
         GameObject[] wave = Example.hazardTags.SelectMany(GameObject.FindGameObjectsWithTag).ToArray();
         Assert.Equal(3, wave.Length);
         Assert.All(wave, hazard => Assert.Equal(0f, hazard.transform.position.x));
-        Example.Wait(3f);
+        Example.Wait(3.5f);
         GameObject next = Example.hazardTags.SelectMany(GameObject.FindGameObjectsWithTag).Single();
-        Assert.InRange(next.transform.position.z, 10f, 20f);
+        Assert.InRange(next.transform.position.z, 55f, 85f);
     }
 
     [Fact]
@@ -179,13 +179,13 @@ public class GameTests
         Game();
         Assert.Equal(3, Count("childbird"));
         Input.axes["Horizontal"] = -1;
-        Input.axes["Vertical"] = -2;
+        Input.axes["Vertical"] = -10;
         Example.Wait(1);
         AssertClamped(Player.transform.position);
         Input.axes.Clear();
         Example.Wait(1);
         Vector3 head = Player.transform.position;
-        Assert.InRange(head.z, 9.5f, 10.5f);
+        Assert.InRange(head.z, 70f, 72f);
         Assert.All(GameObject.FindGameObjectsWithTag("childbird"), bird => Assert.True(Vector3.Distance(bird.transform.position, head) < 0.5f));
         Input.keys.Add(KeyCode.Q);
         Example.Wait(0.1f);
@@ -197,12 +197,12 @@ public class GameTests
     {
         Game(tilt: true);
         Assert.True(Player.GetComponent<Done_PlayerController>() != null);
-        Input.acceleration = new Vector3(-1, 0, -2);
+        Input.acceleration = new Vector3(-1, 0, -10);
         Example.Wait(1);
         AssertClamped(Player.transform.position);
         Input.acceleration = new Vector3(0, 0, 1);
         Example.Wait(1);
-        Assert.InRange(Player.transform.position.z, 17.5f, 18.5f);
+        Assert.InRange(Player.transform.position.z, 78.5f, 80f);
     }
 
     [Fact]
@@ -237,8 +237,8 @@ public class GameTests
     public void FlowerClearsEnemiesAndSpeedsTheFlockForTwoSeconds()
     {
         Game();
-        Drop("Enemybird", 40);
         Drop("Enemybird", 60);
+        Drop("Enemybird", 80);
         Drop("flower");
         Assert.Equal(0, Count("Enemybird"));
         Assert.Equal(0, Count("flower"));
@@ -291,13 +291,13 @@ public class GameTests
         Assert.Equal(0, Hazards());
         Example.Wait(0.2f);
         GenerateGameBirds spawner = Play.GetComponent<GenerateGameBirds>();
-        Assert.Equal(38f, spawner.spawnValues.z);
+        Assert.Equal(156f, spawner.spawnValues.z);
         GameObject first = Example.hazardTags.SelectMany(GameObject.FindGameObjectsWithTag).Single();
         Assert.InRange(first.transform.position.x, -4f, 4f);
-        Assert.InRange(first.transform.position.z, 36f, 38f);
+        Assert.InRange(first.transform.position.z, 150f, 156f);
         Example.Wait(0.5f);
-        Assert.Equal(46f, spawner.spawnValues.z);
-        Assert.InRange(first.transform.position.z, 31f, 33f);
+        Assert.Equal(212f, spawner.spawnValues.z);
+        Assert.InRange(first.transform.position.z, 135f, 141f);
 
         Global.isGameOver = true;
         Example.Wait(3);
