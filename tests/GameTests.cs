@@ -51,7 +51,7 @@ public class GameTests
 
     static int Count(string tag) => GameObject.FindGameObjectsWithTag(tag).Length;
 
-    static int Hazards() => Example.hazardTags.Sum(Count);
+    static GameObject[] Hazards() => Example.hazardTags.SelectMany(GameObject.FindGameObjectsWithTag).ToArray();
 
     // What the saved file holds, read anew as the next run would.
     static int Saved(string key)
@@ -138,13 +138,13 @@ public class GameTests
     {
         Menu();
         Example.Wait(0.8f);
-        Assert.Equal(0, Hazards());
+        Assert.Equal(0, Hazards().Length);
         Example.Wait(2.6f);
-        GameObject[] wave = Example.hazardTags.SelectMany(GameObject.FindGameObjectsWithTag).ToArray();
+        GameObject[] wave = Hazards();
         Assert.Equal(3, wave.Length);
         Assert.All(wave, hazard => Assert.Equal(0f, hazard.transform.position.x));
         Example.Wait(3.5f);
-        GameObject next = Example.hazardTags.SelectMany(GameObject.FindGameObjectsWithTag).Single();
+        GameObject next = Hazards().Single();
         Assert.InRange(next.transform.position.z, 55f, 85f);
     }
 
@@ -288,11 +288,11 @@ public class GameTests
     {
         Game(waves: true);
         Example.Wait(0.8f);
-        Assert.Equal(0, Hazards());
+        Assert.Equal(0, Hazards().Length);
         Example.Wait(0.2f);
         GenerateGameBirds spawner = Play.GetComponent<GenerateGameBirds>();
         Assert.Equal(156f, spawner.spawnValues.z);
-        GameObject first = Example.hazardTags.SelectMany(GameObject.FindGameObjectsWithTag).Single();
+        GameObject first = Hazards().Single();
         Assert.InRange(first.transform.position.x, -4f, 4f);
         Assert.InRange(first.transform.position.z, 150f, 156f);
         Example.Wait(0.5f);
@@ -301,9 +301,9 @@ public class GameTests
 
         Global.isGameOver = true;
         Example.Wait(3);
-        var still = Example.hazardTags.SelectMany(GameObject.FindGameObjectsWithTag).Select(h => h.transform.position).ToList();
+        var still = Hazards().Select(h => h.transform.position).ToList();
         Example.Wait(4);
-        Assert.Equal(still, Example.hazardTags.SelectMany(GameObject.FindGameObjectsWithTag).Select(h => h.transform.position));
+        Assert.Equal(still, Hazards().Select(h => h.transform.position));
     }
 
     [Fact]
@@ -315,7 +315,7 @@ public class GameTests
             UnityEngine.Object.Instantiate(prefab, boundary.transform.position, Quaternion.identity);
         UnityEngine.Object.Instantiate(boundary, Player.transform.position, Quaternion.identity);
         Example.Wait(0.05f);
-        Assert.Equal(0, Hazards());
+        Assert.Equal(0, Hazards().Length);
         Assert.True(Player != null);
     }
 
