@@ -174,7 +174,7 @@ public class Done_PlayerContr : MonoBehaviour
         if (other.gameObject.tag =="Enemybird")
         {
             audioSource.PlayOneShot(soundClip[1]);
-            if (Global.Health >= 0)
+            if (Global.Health > 0)
             {
                 Global.Health -= 10f;
                 // The head is never removed. A hit drops every follower at once.

@@ -177,7 +177,7 @@ public class Done_PlayerController : MonoBehaviour
         if (other.gameObject.tag =="Enemybird")
         {
             audioSource.PlayOneShot(soundClip[1]);
-            if (Global.Health >= 0)
+            if (Global.Health > 0)
             {
                 Global.Health -= 10f;
                 // The head always stays. A hit removes all followers together.

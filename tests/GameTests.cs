@@ -261,16 +261,19 @@ public class GameTests
     }
 
     [Fact]
-    public void HitAtZeroCostsTenAndHitBelowZeroEndsTheGame()
+    public void HitAtTenLeavesZeroAndHitAtZeroEndsTheGame()
     {
-        Game();
-        Global.Health = 0;
-        Drop("Enemybird");
-        Assert.Equal(-10f, Global.Health);
-        Assert.False(Global.isGameOver);
-        Drop("Enemybird");
-        Assert.Equal(-10f, Global.Health);
-        Assert.True(Global.isGameOver);
+        foreach (bool tilt in new[] { false, true })
+        {
+            Game(tilt: tilt);
+            Global.Health = 10;
+            Drop("Enemybird");
+            Assert.Equal(0f, Global.Health);
+            Assert.False(Global.isGameOver);
+            Drop("Enemybird");
+            Assert.Equal(0f, Global.Health);
+            Assert.True(Global.isGameOver);
+        }
     }
 
     [Fact]
@@ -328,7 +331,7 @@ public class GameTests
         Assert.Equal(5, Saved("highestbird"));
         Assert.Equal("5", Play.TotalbirdText.text);
         Vector3 at = Player.transform.position;
-        Global.Health = -10;
+        Global.Health = 0;
         Drop("Enemybird");
         GameObject particle = GameObject.Find("deadPartical(Clone)");
         Assert.True(Vector3.Distance(particle.transform.position, at) < 1);
@@ -353,7 +356,7 @@ public class GameTests
     {
         Game("gameRunCount=1 highscore=10");
         Drop("BirdB");
-        Global.Health = -10;
+        Global.Health = 0;
         Drop("Enemybird");
         Example.Wait(2.5f);
         Assert.True(Play.gameOverPanel.activeSelf);
@@ -405,7 +408,7 @@ public class GameTests
         Transform main = GameObject.Find("Main Camera").transform;
         Assert.True(Vector3.Distance(main.position, player + new Vector3(0, 10, -15)) < 0.01f);
         Assert.True(Vector3.Distance(GameObject.Find("Camera").transform.position, player - new Vector3(0, 0, 10)) < 0.01f);
-        Global.Health = -10;
+        Global.Health = 0;
         Drop("Enemybird");
         Vector3 left = main.position;
         Example.Wait(1);
