@@ -20,7 +20,7 @@ public class Done_PlayerContr : MonoBehaviour
     public float minimumdistance = .25f;  //.25
     public float rotationspeed = 50f; //50
     public float childspeed = 1f;
-    float distence;
+    float distance;
     Transform currentBodyPart;
     Transform PreviousBodyPart;
     public int beginsize;
@@ -29,7 +29,7 @@ public class Done_PlayerContr : MonoBehaviour
     public float currentspeed = 0f;
     public AudioSource audioSource;
     public AudioClip[] soundClip;
-    GameObject[] destryChilds;
+    GameObject[] childBirds;
      
     void Start()
     {
@@ -55,28 +55,27 @@ public class Done_PlayerContr : MonoBehaviour
 
         //Acceleration
 
-        Vector3 pos = transform.position;
         float xoffset = Input.GetAxis("Horizontal");
-        float yoffset = Input.GetAxis("Vertical");
+        float zoffset = Input.GetAxis("Vertical");
 
-        transform.Translate(xoffset * speed * Time.deltaTime, 0.0f, yoffset * speed * Time.deltaTime, Space.World);
+        transform.Translate(xoffset * speed * Time.deltaTime, 0.0f, zoffset * speed * Time.deltaTime, Space.World);
         //Acceleration
 
         //Boundary
         transform.position = new Vector3(Mathf.Clamp(transform.position.x, xMin, xMax), 0f, Mathf.Clamp(transform.position.z, zMin, zMax));
 
-        float pox = transform.position.x;
+        float posX = transform.position.x;
         // This runs after the xMin/xMax clamp, so whichever limit is tighter bounds x. y is always
         // forced to 0.
-        if (pox <= -100f)
+        if (posX <= -100f)
         {
-            pox = -100f;
-            transform.position = new Vector3(pox, 0, transform.position.z);
+            posX = -100f;
+            transform.position = new Vector3(posX, 0, transform.position.z);
         }
-        if(pox >= 100f)
+        if(posX >= 100f)
         {
-            pox = 100f;
-            transform.position = new Vector3(pox, 0, transform.position.z);
+            posX = 100f;
+            transform.position = new Vector3(posX, 0, transform.position.z);
         }
         //Boundary
 
@@ -105,9 +104,8 @@ public class Done_PlayerContr : MonoBehaviour
             // Runs after AddBodyPart, so the count already includes the new bird. Going from 3 to
             // 4 parts with scoreAdd 1 adds 4.
             Global.score += BodyParts.Count *scoreAdd;
-            int aBirds = BodyParts.Count;
             // The head at index 0 is not counted.
-            Global.totalbird = aBirds - 1;
+            Global.totalbird = BodyParts.Count - 1;
            
         }
 
@@ -160,12 +158,12 @@ public class Done_PlayerContr : MonoBehaviour
             audioSource.PlayOneShot(soundClip[0]);
             Destroy(other.gameObject);
             print("Collide with flower");
-            GameObject[] destryChilds = GameObject.FindGameObjectsWithTag("Enemybird");
+            GameObject[] enemyBirds = GameObject.FindGameObjectsWithTag("Enemybird");
             speedup();
             // The method is called by name, so renaming speedlow breaks this without a compile
             // error. After 2 s, childspeed becomes 70, whatever it was before.
             Invoke("speedlow", 2);
-            foreach (GameObject go in destryChilds)
+            foreach (GameObject go in enemyBirds)
             {
                 Destroy(go);
             }
@@ -180,8 +178,7 @@ public class Done_PlayerContr : MonoBehaviour
                 // The head is never removed. A hit drops every follower at once.
                 if (BodyParts.Count>1) {
                     removeBodyPart();
-                    int aBird = BodyParts.Count;
-                    Global.totalbird = aBird - 1;
+                    Global.totalbird = BodyParts.Count - 1;
                 } 
                
             }
@@ -226,7 +223,7 @@ public class Done_PlayerContr : MonoBehaviour
 			currentBodyPart = BodyParts[a];
 			PreviousBodyPart = BodyParts[a - 1];
 
-			distence = Vector3.Distance(PreviousBodyPart.position, currentBodyPart.position);
+			distance = Vector3.Distance(PreviousBodyPart.position, currentBodyPart.position);
 
 			Vector3 newPosition = PreviousBodyPart.position;
 			// Followers are kept at the head's height.
@@ -235,7 +232,7 @@ public class Done_PlayerContr : MonoBehaviour
 			// The catch-up rate grows with the gap. At 60 fps, with a gap of 0.5, minimumdistance
 			// 0.25 and speed 1, T is about 0.033. The cap stops a part from covering more than
 			// half the gap in one frame.
-			float T = Time.deltaTime * distence / minimumdistance * currentspeed;
+			float T = Time.deltaTime * distance / minimumdistance * currentspeed;
 
 			if (T > 0.5f)
 			{
@@ -250,7 +247,7 @@ public class Done_PlayerContr : MonoBehaviour
 	public void AddBodyPart()
 	{
 		// Copies the tail's position and rotation, so BodyParts must never be empty.
-		Transform newPart = (Instantiate(ChildBird, BodyParts[BodyParts.Count - 1].position, BodyParts[BodyParts.Count - 1].rotation) as GameObject).transform;
+		Transform newPart = Instantiate(ChildBird, BodyParts[BodyParts.Count - 1].position, BodyParts[BodyParts.Count - 1].rotation).transform;
         // Parented to the player, so followers also move with the player's own translation.
         newPart.SetParent(transform);
         BodyParts.Add(newPart);
@@ -263,8 +260,8 @@ public class Done_PlayerContr : MonoBehaviour
         BodyParts.RemoveRange(1, BodyParts.Count - 1);
         
         // Destroys every object tagged childbird in the scene, not only the entries just removed.
-        destryChilds = GameObject.FindGameObjectsWithTag("childbird");
-        foreach (GameObject go in destryChilds)
+        childBirds = GameObject.FindGameObjectsWithTag("childbird");
+        foreach (GameObject go in childBirds)
         {
             Destroy(go);
         }

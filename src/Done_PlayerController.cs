@@ -18,7 +18,7 @@ public class Done_PlayerController : MonoBehaviour
     public float minimumdistance = .25f;  //.25
     public float rotationspeed = 50f; //50
     public float childspeed  = 1f;
-    float distence;
+    float distance;
     Transform currentBodyPart;
     Transform PreviousBodyPart;
     public int beginsize;
@@ -28,7 +28,7 @@ public class Done_PlayerController : MonoBehaviour
     public AudioSource audioSource;
     public AudioClip[] soundClip;
     public int highestbird = 0;
-    GameObject[] destryChilds;
+    GameObject[] childBirds;
      
     void Start()
     {
@@ -50,13 +50,12 @@ public class Done_PlayerController : MonoBehaviour
         // Read from PlayerPrefs every frame, with 0 when the key is absent.
         highestbird = PlayerPrefs.GetInt("highscore", 0);
         // Acceleration
-        Vector3 pos = transform.position;
         // Input.acceleration is in g, so tilt values lie roughly in -1..1 and are scaled directly
         // by speed.
         float xoffset = Input.acceleration.x;
-        float yoffset = Input.acceleration.z;
+        float zoffset = Input.acceleration.z;
 
-        transform.Translate(xoffset * speed * Time.deltaTime, 0.0f, yoffset * speed * Time.deltaTime, Space.World);
+        transform.Translate(xoffset * speed * Time.deltaTime, 0.0f, zoffset * speed * Time.deltaTime, Space.World);
         //Acceleration
 
 
@@ -64,18 +63,18 @@ public class Done_PlayerController : MonoBehaviour
         //Boundary
         transform.position = new Vector3(Mathf.Clamp(transform.position.x, xMin, xMax), 0f, Mathf.Clamp(transform.position.z, zMin, zMax));
         
-        float pox = transform.position.x;
+        float posX = transform.position.x;
         // This runs after the xMin/xMax clamp, so whichever limit is tighter bounds x. y is always
         // forced to 0.
-        if (pox <= -100f)
+        if (posX <= -100f)
         {
-            pox = -100f;
-            transform.position = new Vector3(pox, 0, transform.position.z);
+            posX = -100f;
+            transform.position = new Vector3(posX, 0, transform.position.z);
         }
-        if(pox >= 100f)
+        if(posX >= 100f)
         {
-            pox = 100f;
-            transform.position = new Vector3(pox, 0, transform.position.z);
+            posX = 100f;
+            transform.position = new Vector3(posX, 0, transform.position.z);
         }
         //Boundary
 
@@ -111,8 +110,7 @@ public class Done_PlayerController : MonoBehaviour
             // with scoreAdd 1 adds 4.
             Global.score += BodyParts.Count *scoreAdd;
 
-            int aBirds = BodyParts.Count;
-            Global.totalbird = aBirds - 1;
+            Global.totalbird = BodyParts.Count - 1;
            
         }
 
@@ -166,9 +164,9 @@ public class Done_PlayerController : MonoBehaviour
             Destroy(other.gameObject);
             print("Collide with flower");
             // Clears every enemy in the scene. Flock speed is left unchanged here.
-            GameObject[] destryChilds = GameObject.FindGameObjectsWithTag("Enemybird");
+            GameObject[] enemyBirds = GameObject.FindGameObjectsWithTag("Enemybird");
 
-            foreach (GameObject go in destryChilds)
+            foreach (GameObject go in enemyBirds)
             {
                 Destroy(go);
             }
@@ -183,8 +181,7 @@ public class Done_PlayerController : MonoBehaviour
                 // The head always stays. A hit removes all followers together.
                 if (BodyParts.Count>1) {
                     removeBodyPart();
-                    int aBird = BodyParts.Count;
-                    Global.totalbird = aBird - 1;
+                    Global.totalbird = BodyParts.Count - 1;
                 } 
                
             }
@@ -230,14 +227,14 @@ public class Done_PlayerController : MonoBehaviour
 			currentBodyPart = BodyParts[a];
 			PreviousBodyPart = BodyParts[a - 1];
 
-			distence = Vector3.Distance(PreviousBodyPart.position, currentBodyPart.position);
+			distance = Vector3.Distance(PreviousBodyPart.position, currentBodyPart.position);
 
 			Vector3 newPosition = PreviousBodyPart.position;
 			newPosition.y = BodyParts[0].position.y;
 
 			// At 60 fps, with a gap of 0.5, minimumdistance 0.25 and speed 1, T is about 0.033.
 			// The cap limits a step to half the gap.
-			float T = Time.deltaTime * distence / minimumdistance * currentspeed;
+			float T = Time.deltaTime * distance / minimumdistance * currentspeed;
 
 			if (T > 0.5f)
 			{
@@ -252,7 +249,7 @@ public class Done_PlayerController : MonoBehaviour
 	public void AddBodyPart()
 	{
 		// Spawns on the tail's pose, so BodyParts must never be empty.
-		Transform newPart = (Instantiate(ChildBird, BodyParts[BodyParts.Count - 1].position, BodyParts[BodyParts.Count - 1].rotation) as GameObject).transform;
+		Transform newPart = Instantiate(ChildBird, BodyParts[BodyParts.Count - 1].position, BodyParts[BodyParts.Count - 1].rotation).transform;
         newPart.SetParent(transform);
         BodyParts.Add(newPart);
 
@@ -263,8 +260,8 @@ public class Done_PlayerController : MonoBehaviour
         BodyParts.RemoveRange(1, BodyParts.Count - 1);
 
         // Destroys every childbird-tagged object in the scene, not only the entries just removed.
-        destryChilds = GameObject.FindGameObjectsWithTag("childbird");
-        foreach (GameObject go in destryChilds)
+        childBirds = GameObject.FindGameObjectsWithTag("childbird");
+        foreach (GameObject go in childBirds)
         {
             Destroy(go);
         }
