@@ -105,10 +105,10 @@ public class GamePlay : MonoBehaviour
 
 			// The particle is placed at the Player object's position before parentPlayer is
 			// destroyed.
-			GameObject partical = GameObject.FindGameObjectWithTag("Player");
-            GameObject GOpartical = Instantiate(deadPartical, partical.transform.position, Quaternion.identity);
+			GameObject playerObject = GameObject.FindGameObjectWithTag("Player");
+            GameObject particle = Instantiate(deadPartical, playerObject.transform.position, Quaternion.identity);
 
-            Destroy(GOpartical, 2f);
+            Destroy(particle, 2f);
 
            
 			player = GameObject.FindGameObjectWithTag("parentPlayer");
