@@ -15,7 +15,7 @@ public class followobject : MonoBehaviour
     // Update is called once per frame
     void LateUpdate()
     {
-        Vector3 playerPos = player.transform.transform.position;
+        Vector3 playerPos = player.transform.position;
         // Set in LateUpdate so the player has already moved; player z 0 with offset 10 puts camera
         // at -10.
         mainCamera.transform.position = new Vector3(playerPos.x, playerPos.y, playerPos.z - cameraDistOffset);
